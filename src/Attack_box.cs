@@ -137,9 +137,9 @@ public class Attack_box : MonoBehaviour
 
         if(off_on_damaged == true)
         {
-            // When off_on_damaged is set, this runs after the check above, so it can turn the
-            // collider back on.
-            if(character_ip.state == (int)player_states.damaged)
+            // When off_on_damaged is set, the box is also off while the owner is damaged; it
+            // stays off while the owner is dead.
+            if(character_ip.state == (int)player_states.damaged || character_ip.state == 7)
             {
                 col.enabled = false;
             }

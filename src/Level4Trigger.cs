@@ -13,7 +13,7 @@ public class Level4Trigger : MonoBehaviour
 
 
     /// <summary>
-    /// Only the player tag swaps the menus; the onTriggerEnter event is never invoked here.
+    /// Only the player tag swaps the menus and invokes the onTriggerEnter event.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -21,6 +21,7 @@ public class Level4Trigger : MonoBehaviour
         {
             normal_menu.SetActive(false);
             win_menu.SetActive(true);
+            onTriggerEnter.Invoke();
         }
     }
 }
