@@ -3,14 +3,10 @@ using UnityEngine;
 
 // Does the engine's part: builds one small scene in code, then runs its frames with scripted
 // input and prints what happens.
-Scene_Builder.ground();
-isometric_player player = Scene_Builder.player(Vector3.zero);
-Scene_Builder.camera_rig(player.transform);
-Scene_Builder.audio_manager();
-new GameObject("Hit_Stop").AddComponent<Hit_Stop>();
+isometric_player player = Scene_Builder.stage();
 basic_zombie zombie = Scene_Builder.zombie(new Vector3(0, 0, 8));
-zombie.GetComponent<isometric_player>().health = 2;
 isometric_player zombie_ip = zombie.GetComponent<isometric_player>();
+zombie_ip.health = 2;
 
 void report(string what)
 {
@@ -46,10 +42,8 @@ for (int i = 0; i < 6; i++)
 
 for (int i = 0; i < 6 && zombie_ip.health > 0; i++)
 {
-    Input.SetButton("Normal Attack", true);
-    run(0.1f);
-    Input.SetButton("Normal Attack", false);
-    run(1.1f);
+    Scene_Builder.press("Normal Attack");
+    run(1.2f);
     report("player attacks");
 }
 

@@ -25,6 +25,7 @@ public static class Scene_Builder
         GameObject obj = new GameObject(name);
         obj.transform.parent = parent.transform;
         obj.transform.localPosition = local_position;
+        obj.transform.localRotation = Quaternion.identity;
         return obj;
     }
 
@@ -71,6 +72,18 @@ public static class Scene_Builder
         return obj.AddComponent<fade_to_black>();
     }
 
+    // ground, the player at the origin with the camera rig following it, the audio manager and
+    // the hit stop
+    public static isometric_player stage()
+    {
+        ground();
+        isometric_player ip = player(Vector3.zero);
+        camera_rig(ip.transform);
+        audio_manager();
+        new GameObject("Hit_Stop").AddComponent<Hit_Stop>();
+        return ip;
+    }
+
     // a character standing at position with its melee weapon, whose hitbox hurts damage_tag
     public static isometric_player character(string name, string tag, Vector3 position, string damage_tag)
     {
@@ -113,17 +126,32 @@ public static class Scene_Builder
         return ip;
     }
 
-    public static basic_zombie zombie(Vector3 position)
+    // a character for an AI script to drive, with its agent
+    public static isometric_player ai_character(string name, string tag, Vector3 position, string damage_tag)
     {
-        isometric_player ip = character("Zombie", "Enemy", position, "Player");
+        isometric_player ip = character(name, tag, position, damage_tag);
         ip.AI_control = true;
         ip.move_speed = 0.5f;
         ip.gameObject.AddComponent<NavMeshAgent>();
+        return ip;
+    }
+
+    public static basic_zombie zombie(Vector3 position)
+    {
+        isometric_player ip = ai_character("Zombie", "Enemy", position, "Player");
         basic_zombie ai = ip.gameObject.AddComponent<basic_zombie>();
         ai.type = 1;
         ai.aggro_range = 10;
         ai.attack_distance = 1.5f;
         return ai;
+    }
+
+    // a button pressed for one frame
+    public static void press(string button)
+    {
+        Input.SetButton(button, true);
+        Engine.Frame();
+        Input.SetButton(button, false);
     }
 
     // what the attack animation does: a set attack trigger starts it, and its events switch the
