@@ -41,8 +41,8 @@ public class civillianFollow : MonoBehaviour
         float step = speed * Time.deltaTime;
       
 
-        // A position is added every frame but at most one is removed, so the list keeps growing
-        // while the follower is within range.
+        // A position is added every frame; while the follower is within range the oldest are
+        // dropped down to followDelay, so no backlog builds up.
         storedPositions.Add(transform.position);//every frame adds its position to the list
 
         // if the distance between this object and FollowingMe is more than followDistance, move FollowingMe along the stored path
@@ -55,6 +55,10 @@ public class civillianFollow : MonoBehaviour
 
 
             storedPositions.RemoveAt(0); //remove the next item from the list
+        }
+        else if (storedPositions.Count > followDelay)
+        {
+            storedPositions.RemoveAt(0);
         }
 
 

@@ -403,7 +403,7 @@ public class isometric_player : MonoBehaviour
                     read_input = false;
                     anim.ResetTrigger(normal_attack_string);
                     anim.ResetTrigger(strong_attack_string);
-                    anim.SetTrigger(normal_attack_string);
+                    anim.SetTrigger(strong_attack_string);
                 }
 
                 if (evade)

@@ -77,12 +77,12 @@ public class Menu_Object : MonoBehaviour
     // set the next menu up with selected gameObject
     public void next_menu_trigger(GameObject obj)
     {
-        // Stored for anim_end_next, which shows it after the animation.
+        // Stored for anim_end_next, which shows it after the animation or at once.
         next_menu = obj;
 
         if (!animation)
         {
-            gameObject.SetActive(false);
+            anim_end_next();
         }
         else
         {

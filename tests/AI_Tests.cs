@@ -117,5 +117,14 @@ public class AI_Tests
         }
         Assert.InRange(follower.transform.position.x, 3.5f, 4.5f);
         Assert.Equal(0, follower.transform.position.z);
+
+        // a leader that waits near the follower leaves no backlog to replay
+        Engine.Run(1);
+        for (int i = 1; i <= 50; i++)
+        {
+            leader.transform.position = new Vector3(5 + i * 0.1f, 0, 0);
+            Engine.Frame();
+        }
+        Assert.InRange(follower.transform.position.x, 8.5f, 9.5f);
     }
 }

@@ -43,6 +43,13 @@ public class Menu_Tests
         Assert.True(title.gameObject.activeSelf);
         Assert.False(options.gameObject.activeSelf);
 
+        // a page without animation shows the next page at once
+        title.animation = false;
+        title.next_menu_trigger(options.gameObject);
+        Assert.True(options.gameObject.activeSelf);
+        Assert.False(title.gameObject.activeSelf);
+        options.previous_menu();
+
         // Escape goes back, but not while the page is set inactive
         title.anim_end_next();
         options.set_active_false();

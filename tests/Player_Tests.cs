@@ -60,6 +60,10 @@ public class Player_Tests
         Scene_Builder.press("Jump");
         Assert.True(player.rb.velocity.y < 9.5f, "no second air jump");
 
+        Scene_Builder.press("Strong Attack");
+        Assert.True(player.anim.GetBool("Strong Attack"), "strong air attack");
+        Assert.False(player.anim.GetBool("Normal Attack"));
+
         Engine.Run(3);
         Assert.True(player.is_grounded);
         Assert.Equal((int)isometric_player.player_states.grounded, player.state);
