@@ -163,6 +163,6 @@ public class Charge_Zombie : MonoBehaviour
     {
         Gizmos.color = color;
         Vector3 destination = transform.position + direction * scale;
-        Debug.DrawLine(transform.position, direction, color, scale);
+        Debug.DrawLine(transform.position, destination, color, scale);
     }
 }

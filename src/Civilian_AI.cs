@@ -193,6 +193,6 @@ public class Civilian_AI : MonoBehaviour
     {
         Gizmos.color = color;
         Vector3 destination = transform.position + direction * scale;
-        Debug.DrawLine(transform.position, direction, color, scale);
+        Debug.DrawLine(transform.position, destination, color, scale);
     }
 }

@@ -24,7 +24,7 @@ public class Spawner : MonoBehaviour
         {
             // After set_active, enemies follow every spwan_speed seconds; the counter keeps its
             // inspector value, so the first wait can be shorter.
-            if (counter >= spwan_speed)
+            if (counter >= spwan_speed && list_index < enemies.Count)
             {
                 Instantiate(enemies[list_index], transform.position, transform.rotation);
                 counter = 0;

@@ -161,6 +161,6 @@ public class basic_zombie : MonoBehaviour
     {
         Gizmos.color = color;
         Vector3 destination = transform.position + direction * scale;
-        Debug.DrawLine(transform.position, direction, color, scale);
+        Debug.DrawLine(transform.position, destination, color, scale);
     }
 }   
