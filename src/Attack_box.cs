@@ -12,8 +12,8 @@ public class Attack_box : MonoBehaviour
     {
         /// <summary>
         /// The order of these names must match the state numbers on isometric_player, because the
-        /// code compares them as ints. Here damaged is 4, vehicle is 6, and 7 is used elsewhere but
-        /// has no name in this list.
+        /// code compares them as ints. Here damaged is 4 and vehicle is 6; dead, 7, has no name in
+        /// this list, so the code reads it from isometric_player.
         /// </summary>
         grounded,
         in_air,
@@ -128,8 +128,8 @@ public class Attack_box : MonoBehaviour
     {
         if(static_object == false)
         {
-            // State 7 switches the hitbox off, and nothing here switches it back on.
-            if(character_ip.state == 7)
+            // The dead state switches the hitbox off, and nothing here switches it back on.
+            if(character_ip.state == (int)isometric_player.player_states.dead)
             {
                 col.enabled = false;
             }
@@ -139,7 +139,7 @@ public class Attack_box : MonoBehaviour
         {
             // When off_on_damaged is set, the box is also off while the owner is damaged; it
             // stays off while the owner is dead.
-            if(character_ip.state == (int)player_states.damaged || character_ip.state == 7)
+            if(character_ip.state == (int)player_states.damaged || character_ip.state == (int)isometric_player.player_states.dead)
             {
                 col.enabled = false;
             }

@@ -99,8 +99,8 @@ public class Civilian_AI : MonoBehaviour
                         pm.jump = false;
                     }
 
-                    // While damaged or in state 7, the civilian neither targets nor paths.
-                    if (pm.state != (int)isometric_player.player_states.damaged && pm.state != 7)
+                    // While damaged or dead, the civilian neither targets nor paths.
+                    if (pm.state != (int)isometric_player.player_states.damaged && pm.state != (int)isometric_player.player_states.dead)
                     {
                         Collider[] hitColliders = Physics.OverlapSphere(transform.position, attack_distance);
                         // Only Enemy-tagged colliders count. The first one in the array is
@@ -154,22 +154,22 @@ public class Civilian_AI : MonoBehaviour
 
 
                     //follow the player into or out of a vehicle
-                    if (player_ip.state == 6 && pm.state != 6)
+                    if (player_ip.state == (int)isometric_player.player_states.vehicle && pm.state != (int)isometric_player.player_states.vehicle)
                     {
                         pm.normal_attack = true;
                     }
 
-                    if (player_ip.state == 6 && pm.state == 6)
+                    if (player_ip.state == (int)isometric_player.player_states.vehicle && pm.state == (int)isometric_player.player_states.vehicle)
                     {
                         pm.normal_attack = false;
                     }
 
-                    if (player_ip.state != 6 && pm.state == 6)
+                    if (player_ip.state != (int)isometric_player.player_states.vehicle && pm.state == (int)isometric_player.player_states.vehicle)
                     {
                         pm.normal_attack = true;
                     }
 
-                    if (player_ip.state != 6 && pm.state != 6)
+                    if (player_ip.state != (int)isometric_player.player_states.vehicle && pm.state != (int)isometric_player.player_states.vehicle)
                     {
                         pm.normal_attack = false;
                     }
@@ -179,7 +179,7 @@ public class Civilian_AI : MonoBehaviour
 
 
             //civilian dead
-            if (pm.state == 7)
+            if (pm.state == (int)isometric_player.player_states.dead)
             {
                 pm.normal_attack_held = false;
                 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Swaps the normal menu for the death menu when ip reaches state 7. Nothing here switches it back.
+/// Swaps the normal menu for the death menu when ip reaches the dead state. Nothing here switches
+/// it back.
 /// </summary>
 public class Death_Menu : MonoBehaviour
 {
@@ -18,7 +19,7 @@ public class Death_Menu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(ip.state == 7)
+        if(ip.state == (int)isometric_player.player_states.dead)
         {
             normal_menu.SetActive(false);
             death_menu.SetActive(true);

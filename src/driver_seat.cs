@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Vehicle seat. A tagged player pressing normal attack inside the trigger enters state 6 and is
-/// held at driver_point. Pressing again after grace_period puts them at exit_point.
+/// Vehicle seat. A tagged player pressing normal attack inside the trigger enters the vehicle
+/// state and is held at driver_point. Pressing again after grace_period puts them at exit_point.
 /// </summary>
 public class driver_seat : MonoBehaviour
 {
@@ -110,11 +110,11 @@ public class driver_seat : MonoBehaviour
 
                 if (ip.normal_attack == true)
                 {
-                    // Entry happens only when the player is not already in state 6 and the seat is
-                    // empty.
-                    if (ip.state != 6 && active == false)
+                    // Entry happens only when the player is not already in the vehicle state and the
+                    // seat is empty.
+                    if (ip.state != (int)isometric_player.player_states.vehicle && active == false)
                     {
-                        ip.state = 6;
+                        ip.state = (int)isometric_player.player_states.vehicle;
                         active = true;
                     }
                 }

@@ -82,16 +82,16 @@ public class AI_Tests
         Engine.Frame();
 
         // into and out of the vehicle with the player
-        player.state = 6;
+        player.state = (int)isometric_player.player_states.vehicle;
         Engine.Frame();
         Assert.True(body.normal_attack);
-        body.state = 6;
+        body.state = (int)isometric_player.player_states.vehicle;
         Engine.Frame();
         Assert.False(body.normal_attack);
-        player.state = 0;
+        player.state = (int)isometric_player.player_states.grounded;
         Engine.Frame();
         Assert.True(body.normal_attack);
-        body.state = 0;
+        body.state = (int)isometric_player.player_states.grounded;
         Engine.Frame();
         Assert.False(body.normal_attack);
 
