@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// Jobs 3 to 6: the zombies, the civilian companion and the trail follower.
+// The zombies, the civilian companion and the trail follower.
 public class AI_Tests
 {
     readonly isometric_player player;

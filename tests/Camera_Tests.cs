@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 to 14: camera follow and zones, hit feedback, sound and cutscene, health bars.
+// Camera follow and zones, hit feedback, sound and cutscene, health bars.
 public class Camera_Tests
 {
     readonly isometric_player player;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 2: hitboxes (Attack_box).
+// Hitboxes (Attack_box).
 public class Hitbox_Tests
 {
     readonly isometric_player player;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 19 to 21: the rooftop objective, the simple triggers and the clouds.
+// The rooftop objective, the simple triggers and the clouds.
 public class Level_Tests
 {
     readonly isometric_player player;

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 15 to 18: menu pages, end screens, scene loading and quitting, the loading screen.
+// Menu pages, end screens, scene loading and quitting, the loading screen.
 public class Menu_Tests
 {
     public Menu_Tests()

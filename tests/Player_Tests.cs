@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Job 1: player control, fed by Input.
+// Player control, fed by Input.
 public class Player_Tests
 {
     readonly isometric_player player;

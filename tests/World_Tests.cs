@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 7 to 10: the vehicle seat, weapons and shots, the spawner and the kill box.
+// The vehicle seat, weapons and shots, the spawner and the kill box.
 public class World_Tests
 {
     readonly isometric_player player;
